@@ -22,10 +22,6 @@ using System.Data.SqlClient;
 
 
 using dk.talrenix.RalleMex.EvlalioAdapter;
-using dk.talrenix.RalleMex.EvlalioAdapter.BasicTypes;
-using dk.talrenix.RalleMex.EvlalioAdapter.Common;
-using dk.talrenix.RalleMex.EvlalioAdapter.Helpers;
-using dk.talrenix.RalleMex.Adapter.Configuration;
 using dk.talrenix.RalleMex.EvlalioAdapter.ØDUPWebReference;
 
 
