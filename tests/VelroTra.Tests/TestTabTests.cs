@@ -11,6 +11,23 @@ namespace VelroTra.Tests
 	public class TestTabTests : IDisposable
 	{
 		readonly MainForm form;
+		static readonly string odupUrl = StartOdup();
+
+		/// <summary>Starts the ØDUP stand-in from stubs/ on a free port with login user1:pw1 and agreement PA1.</summary>
+		static string StartOdup()
+		{
+			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			string port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString();
+			probe.Stop();
+			string data = Path.Combine(Ui.NewFolder(), "aliases.txt");
+			File.WriteAllText(data, "PA1=alias1,alias2");
+			System.Threading.Thread server = new System.Threading.Thread(() => OdupStandIn.Program.Main(new[] { port, "user1", "pw1", data }));
+			server.IsBackground = true;
+			server.Start();
+			System.Threading.Thread.Sleep(500);
+			return "http://127.0.0.1:" + port + "/";
+		}
 
 		public TestTabTests()
 		{
@@ -53,6 +70,24 @@ namespace VelroTra.Tests
 			Ui.Get<Button>(form, "buttonReset").PerformClick();
 			Assert.Equal("None", Ui.Get<TextBox>(form, "textBoxTestErrorMessages").Text);
 			Assert.True(Control("testRunControlDbProcedure").Checked);
+		}
+
+		[Fact]
+		public void OdupCheckPassesForTheRightLoginAndListsAWrongPassword()
+		{
+			Set("textBoxEvlalioServer", odupUrl);
+			Set("textBoxPassword", "pw1");
+			Control("testRunControlEvlalioConnection").Checked = true;
+			Assert.Equal("None", Run());
+			Assert.True(Control("testRunControlEvlalioConnection").TestResult);
+
+			Set("textBoxPassword", "wrong");
+			Assert.Contains("401", Run());
+			Assert.False(Control("testRunControlEvlalioConnection").TestResult);
+
+			Set("textBoxPassword", "pw1");
+			Set("textBoxPartneraftale", "PA2");
+			Assert.Contains("Unknown partner agreement 'PA2'", Run());
 		}
 
 		[Fact]
