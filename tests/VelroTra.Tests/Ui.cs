@@ -22,6 +22,7 @@ namespace VelroTra.Tests
 		public static void Answer(params Action<Form>[] actions)
 		{
 			foreach (Action<Form> a in actions) answers.Enqueue(a);
+			seen.Clear(); // a dialog component shows the same form again on its next ShowDialog
 			if (timer == null)
 			{
 				timer = new Timer { Interval = 200 };
