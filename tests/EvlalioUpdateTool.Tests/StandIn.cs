@@ -19,11 +19,17 @@ namespace RalleMex.Tests
 
 		static string Start()
 		{
+			return "127.0.0.1," + RunOnFreePort(port => SqlServerStandIn.Program.Main(new[] { port, Data, "sa:" + Password }));
+		}
+
+		/// <summary>Runs a stand-in's Main with a free port on a background thread; returns the port once it accepts connections.</summary>
+		public static int RunOnFreePort(Action<string> main)
+		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			Thread server = new Thread(() => SqlServerStandIn.Program.Main(new[] { port.ToString(), Data, "sa:" + Password }));
+			Thread server = new Thread(() => main(port.ToString()));
 			server.IsBackground = true;
 			server.Start();
 			for (int i = 0; i < 100; i++)
@@ -40,7 +46,7 @@ namespace RalleMex.Tests
 					Thread.Sleep(100);
 				}
 			}
-			return "127.0.0.1," + port;
+			return port;
 		}
 
 		/// <summary>Runs SQL on a database's file, with @p0, @p1, ... as parameters; returns the first value.</summary>

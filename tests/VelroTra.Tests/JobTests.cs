@@ -17,12 +17,11 @@ namespace VelroTra.Tests
 		public JobTests()
 		{
 			path = Ui.WriteConfig();
-			Directory.CreateDirectory(Path.GetDirectoryName(path) + "/in");
 			// The form checks for the file by its name with backslashes, while DataSet.ReadXml
 			// takes the name as a URI, which reads FilesReceived/fileinfo.xml under Mono.
-			Directory.CreateDirectory(Path.GetDirectoryName(path) + "/in/FilesReceived");
-			foreach (string name in new[] { "/in/\\FilesReceived\\fileinfo.xml", "/in/FilesReceived/fileinfo.xml" })
-				File.WriteAllText(Path.GetDirectoryName(path) + name,
+			Directory.CreateDirectory("in/FilesReceived");
+			foreach (string name in new[] { "in/\\FilesReceived\\fileinfo.xml", "in/FilesReceived/fileinfo.xml" })
+				File.WriteAllText(name,
 					"<NewDataSet><FileInfoTabel><Name>a.xml</Name></FileInfoTabel></NewDataSet>");
 			Ui.Answer(Ui.ChooseFile(path));
 			form = new MainForm();
@@ -66,7 +65,7 @@ namespace VelroTra.Tests
 			string text = File.ReadAllText(path);
 			Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>", text);
 			Assert.Contains("\n  <Login>saved</Login>", text);
-			Assert.True(File.Exists("Config.bak") || File.Exists(Path.Combine(Path.GetDirectoryName(path), "Config.bak")));
+			Assert.True(File.Exists("Config.bak"));
 		}
 
 		[Fact]
@@ -161,7 +160,7 @@ namespace VelroTra.Tests
 			});
 			F<MenuItem>("menuItemFile").PerformSelect();
 			Menu("menuItemFileInfoOpen");
-			Assert.Contains("b.xml", File.ReadAllText(Path.GetDirectoryName(path) + "/in/\\FilesReceived\\fileinfo.xml"));
+			Assert.Contains("b.xml", File.ReadAllText("in/\\FilesReceived\\fileinfo.xml"));
 		}
 
 		[Fact]

@@ -16,17 +16,9 @@ namespace VelroTra.Tests
 		/// <summary>Starts the ØDUP stand-in from stubs/ on a free port with login user1:pw1 and agreement PA1.</summary>
 		static string StartOdup()
 		{
-			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-			probe.Start();
-			string port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString();
-			probe.Stop();
 			string data = Path.Combine(Ui.NewFolder(), "aliases.txt");
 			File.WriteAllText(data, "PA1=alias1,alias2");
-			System.Threading.Thread server = new System.Threading.Thread(() => OdupStandIn.Program.Main(new[] { port, "user1", "pw1", data }));
-			server.IsBackground = true;
-			server.Start();
-			System.Threading.Thread.Sleep(500);
-			return "http://127.0.0.1:" + port + "/";
+			return "http://127.0.0.1:" + RalleMex.Tests.StandIn.RunOnFreePort(port => OdupStandIn.Program.Main(new[] { port, "user1", "pw1", data })) + "/";
 		}
 
 		public TestTabTests()
