@@ -55,6 +55,20 @@ namespace VelroTra.Tests
 		}
 
 		[Fact]
+		public void OpenWithPendingEditsLeavesTheOtherFileAsOnDisk()
+		{
+			F<TextBox>("textBoxLogin").Text = "pending";
+			string other = Ui.WriteConfig();
+			string text = File.ReadAllText(other).Replace("user1", "user2").Replace("PA1", "PA2");
+			File.WriteAllText(other, text);
+			Ui.Answer(Ui.ChooseFile(other), Ui.Click("Yes"));
+			Menu("menuItemFileOpen");
+			Assert.Equal(text, File.ReadAllText(other));
+			Assert.Equal("user2", F<TextBox>("textBoxLogin").Text);
+			Assert.Equal(1, Ui.Drop()); // no "Gem ændringerne?" was asked
+		}
+
+		[Fact]
 		public void GemSavesTheScreenAndKeepsABackup()
 		{
 			F<TextBox>("textBoxLogin").Text = "saved";

@@ -40,7 +40,13 @@ namespace VelroTra.Tests
 			timer.Start();
 		}
 
-		public static int Pending { get { return answers.Count; } }
+		/// <summary>Drops the answers no window took and returns how many there were.</summary>
+		public static int Drop()
+		{
+			int unused = answers.Count;
+			answers.Clear();
+			return unused;
+		}
 
 		public static Action<Form> Click(string text)
 		{

@@ -1813,9 +1813,11 @@ namespace RalleMex.VelroTra
 		            if (File.Exists)
 		            {
 		            	this.objFirstFileInfo = File;
-		            	// Clearing the selection makes the later list rebuild pick the first
-		            	// accounting unit of the new file.
+		            	// Clearing the selection and the change flag makes the later list rebuild
+		            	// pick the first accounting unit of the new file without offering to save
+		            	// the previous file's screen into it.
 		            	this.currentBFK_ID = null;
+		            	this.currentBFK_Changed = false;
 						LoadAllFromConfig(this.CurrentFilePath);
 						
 		            	return true;
