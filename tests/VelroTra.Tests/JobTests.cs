@@ -89,6 +89,7 @@ namespace VelroTra.Tests
 			Ui.Answer(Ui.Click("No"));
 			Menu("menuItemFileAnnuller");
 			Assert.Equal("user1", F<TextBox>("textBoxLogin").Text);
+			Assert.Equal(2, F<ListBox>("lstBfk").Items.Count); // the units after the selected one too
 		}
 
 		[Fact]
@@ -138,6 +139,18 @@ namespace VelroTra.Tests
 			F<TextBox>("txtDS_U600Folder").Text = "/new";
 			Menu("menuItemFileOk");
 			Assert.Equal("/new", Xml("/Config/XMLSchemaDataMapping/MAP[@datastream='U600']/@folder"));
+
+			// A file without the mapping element gets one instead of being left only as Config.bak.
+			string other = Ui.WriteConfig();
+			XmlDocument doc = new XmlDocument();
+			doc.Load(other);
+			doc.DocumentElement.RemoveChild(doc.SelectSingleNode("/Config/XMLSchemaDataMapping"));
+			doc.Save(other);
+			Ui.Answer(Ui.ChooseFile(other));
+			Menu("menuItemFileOpen");
+			Menu("menuItemFileOk");
+			doc.Load(other);
+			Assert.Equal("move", doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='U600']/@method").Value);
 		}
 
 		[Fact]
@@ -160,6 +173,34 @@ namespace VelroTra.Tests
 			XmlDocument doc = F<XmlDocument>("objCurrentDocument");
 			Assert.Null(doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='U600']"));
 			Assert.Equal("/maps", doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='mapnavn']/@folder").Value);
+		}
+
+		[Fact]
+		public void MapsSurviveMalformedStreamConfigAndAMissingMappingElement()
+		{
+			XmlDocument doc = F<XmlDocument>("objCurrentDocument");
+			EditMap maps = new EditMap();
+			maps.objCurrentDocument = doc;
+			maps.Show();
+			Ui.Get<ListBox>(maps, "maplist").SelectedIndex = 0;
+			Ui.Get<ComboBox>(maps, "cbMethod").Text = "stream";
+			Ui.Get<TextBox>(maps, "txtStreamConfig").Text = "<a>";
+			Ui.Answer(Ui.Click("OK"));
+			Ui.Get<Button>(maps, "buttonNewBFK").PerformClick(); // saves the shown map first
+			maps.Dispose();
+			Assert.Equal(0, Ui.Drop()); // the message was shown
+			Assert.Equal("stream", doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='U600']/@method").Value);
+			Assert.Equal("", doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='U600']").InnerXml);
+			Assert.NotNull(doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='mapnavn']"));
+
+			// A document without the mapping element gets one for a new map.
+			doc.DocumentElement.RemoveChild(doc.SelectSingleNode("/Config/XMLSchemaDataMapping"));
+			maps = new EditMap();
+			maps.objCurrentDocument = doc;
+			maps.Show();
+			Ui.Get<Button>(maps, "buttonNewBFK").PerformClick();
+			maps.Dispose();
+			Assert.NotNull(doc.SelectSingleNode("/Config/XMLSchemaDataMapping/MAP[@datastream='mapnavn']"));
 		}
 
 		[Fact]

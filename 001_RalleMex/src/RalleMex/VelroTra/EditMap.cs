@@ -443,8 +443,8 @@ namespace RalleMex.VelroTra
 		private void cbMethod_SelectionChangeCommitted(object sender, System.EventArgs e)
 		{
 			// Only enables fields; those enabled for the previous method stay enabled until
-			// showmap runs again.
-			switch (cbMethod.Text)
+			// showmap runs again. Text still holds the previous method here, SelectedItem the new one.
+			switch (cbMethod.SelectedItem.ToString())
 			{
 				case "xsl" :
 					cbDBDestination.Enabled=true;
@@ -509,9 +509,18 @@ namespace RalleMex.VelroTra
 					break;
 				case "stream" :
 					WriteXmlAttribute(current_Map, "DBDestination", cbDBDestination.Text);
-					// Replaces all child content of the map; the text is parsed as XML, and
-					// malformed markup throws XmlException.
-					current_Map.InnerXml = txtStreamConfig.Text;
+					// Replaces all child content of the map; malformed markup is reported and the
+					// previous content is put back, as a failed parse leaves part of it replaced.
+					string previous = current_Map.InnerXml;
+					try
+					{
+						current_Map.InnerXml = txtStreamConfig.Text;
+					}
+					catch (XmlException ex)
+					{
+						current_Map.InnerXml = previous;
+						MessageBox.Show("Stream konfigurationen er ikke gyldig XML og blev ikke gemt: " + ex.Message, "Fejl");
+					}
 					break;
 				default:
 					break;
@@ -531,6 +540,9 @@ namespace RalleMex.VelroTra
 			savemap();
 
 			XmlNode BFKNode = objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']");
+			// A file without the mapping element gets one at the end of the root element.
+			if (BFKNode == null)
+				BFKNode = objCurrentDocument.DocumentElement.AppendChild(objCurrentDocument.CreateElement("XMLSchemaDataMapping"));
 
 			XmlNode newNode = objCurrentDocument.CreateElement("MAP");
 			// Adding twice without renaming gives two maps with this name, and showmap then finds

@@ -907,7 +907,7 @@ namespace RalleMex.VelroTra
 			this.checkBoxLogFileAppend.Size = new System.Drawing.Size(110, 24);
 			this.checkBoxLogFileAppend.TabIndex = 21;
 			this.checkBoxLogFileAppend.Text = "LogFile append";
-			this.checkBoxLogFileAppend.TextChanged += new System.EventHandler(this.BFK_TextChanged);
+			this.checkBoxLogFileAppend.CheckedChanged += new System.EventHandler(this.BFK_TextChanged);
 			// 
 			// buttonFindLogFile
 			// 
@@ -2138,12 +2138,12 @@ namespace RalleMex.VelroTra
 		}
 		
 		/// <summary>
-		/// Makes the tree as it was loaded from disk the working tree and redraws the screen from
-		/// it through the "Annuller" state.
+		/// Makes a copy of the tree as it was loaded from disk the working tree, so later edits
+		/// leave the loaded tree as it is, and redraws the screen from it through the "Annuller" state.
 		/// </summary>
 		private void menuItemFileAnnuller_Click(object sender, System.EventArgs e)
 		{
-			this.objCurrentDocument = this.objOriginalLoadedDocument;
+			this.objCurrentDocument = (XmlDocument)this.objOriginalLoadedDocument.Clone();
 			this.ReloadFromCurrentConfig();
 			this.SetState("Annuller");
 		}
@@ -2356,12 +2356,16 @@ namespace RalleMex.VelroTra
 
 		/// <summary>
 		/// Writes method, folder and ManageUnique for the three data streams and creates a MAP
-		/// element when a stream has none. The XMLSchemaDataMapping element must already exist;
-		/// otherwise SelectSingleNode returns null and AppendChild throws.
+		/// element when a stream has none. A file without the XMLSchemaDataMapping element gets one
+		/// at the end of the root element.
 		/// </summary>
 		private void writedatastreams()
 		{
 			string DS = "ZIP-FORMAT";
+			if (this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']") == null)
+			{
+				this.objCurrentDocument.DocumentElement.AppendChild(this.objCurrentDocument.CreateElement("XMLSchemaDataMapping"));
+			}
 			
 			XmlNode Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 			if (Node == null)
@@ -2514,8 +2518,8 @@ namespace RalleMex.VelroTra
 		}
 		
 		/// <summary>
-		/// Rebuilds the unit list from the BFK_ID elements in document order. The loop adds each ID
-		/// up to and including the one equal to currentBFK_ID and selects that entry.
+		/// Rebuilds the unit list from the BFK_ID elements in document order. The loop adds every ID
+		/// and selects the entry equal to currentBFK_ID.
 		/// </summary>
 		private void LoadBfkListBox()
 		{
@@ -2523,7 +2527,7 @@ namespace RalleMex.VelroTra
 			int i = 0;
 			bool bFound = false;
 			this.lstBfk.Items.Clear();
-			while ( i < nl.Count && !bFound)
+			while ( i < nl.Count)
 			{
 		    	int t = this.lstBfk.Items.Add(nl[i].SelectSingleNode("*[name()='ID']").InnerText);
 				if (nl[i].SelectSingleNode("*[name()='ID']").InnerText == this.currentBFK_ID)
@@ -3079,6 +3083,9 @@ namespace RalleMex.VelroTra
 		/// </summary>
 		private void lstBfk_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			// Clearing the list for a redraw raises this with no item selected.
+			if (this.lstBfk.SelectedItem == null)
+				return;
 			if (this.currentBFK_Changed)
 			{
 				switch (MessageBox.Show("Gem ændringerne?" , "Gem", MessageBoxButtons.YesNo , MessageBoxIcon.Question , MessageBoxDefaultButton.Button3))
@@ -3090,7 +3097,7 @@ namespace RalleMex.VelroTra
 						break;
 				}
 			}
-			// Assumes an item is selected; the new unit's ID drives BfkToScreen.
+			// The new unit's ID drives BfkToScreen.
 			this.currentBFK_ID = this.lstBfk.SelectedItem.ToString();
 			this.BfkToScreen();
 			// Cleared after BfkToScreen, whose Text assignments set the flag through the change

@@ -131,9 +131,9 @@ namespace RalleMex.VelroTra
             try
             {
                 // Parsing only validates and the result is discarded; the caller reads the raw
-                // text. Empty, non-numeric or out-of-Int32-range text throws and lands in the
-                // catch.
-                System.Convert.ToInt32(textNewBfkID.Text);
+                // text. Only digits pass: empty text, a sign, spaces, other characters or a value
+                // out of Int32 range throw and land in the catch.
+                System.Int32.Parse(textNewBfkID.Text, System.Globalization.NumberStyles.None);
                 // Counts characters of the raw text, so leading zeros count: "00042" passes,
                 // "000042" is rejected.
                 if (textNewBfkID.Text.Length < 1 || textNewBfkID.Text.Length > 5)
