@@ -183,7 +183,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 		{
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.XmlResolver = null;
-			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, "UpdateConfig.xml");       // where the version table are
+			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, UpdaterCommon.c_UpdateConfigDocumentName);       // where the version table are
 			xmldoc.Load( UpdateConfigPath);
 			return xmldoc.SelectNodes("/UpdateConfig/ConfigFile/Replace");
 		}
@@ -192,7 +192,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 		{
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.XmlResolver = null;
-			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, "UpdateConfig.xml");       // where the version table are
+			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, UpdaterCommon.c_UpdateConfigDocumentName);       // where the version table are
 			xmldoc.Load( UpdateConfigPath);
 			return xmldoc.SelectNodes("/UpdateConfig/ConfigFile/Delete");
 		}
@@ -201,7 +201,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 		{
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.XmlResolver = null;
-			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, "UpdateConfig.xml");       // where the version table are
+			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, UpdaterCommon.c_UpdateConfigDocumentName);       // where the version table are
 			xmldoc.Load( UpdateConfigPath);
 			return xmldoc.SelectNodes("/UpdateConfig/ConfigFile/Insert");
 		}

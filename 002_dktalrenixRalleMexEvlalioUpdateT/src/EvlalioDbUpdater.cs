@@ -362,11 +362,11 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 				// AlwaysInstalled sections are selected.
 				versionNumberQuery = string.Format("[@version='{0}']", versionNumber);
 			}
-			xpath = string.Format("//{0}/{1}{2}/File", parentSection, sectionName, versionNumberQuery);
+			xpath = string.Format("//{0}/{1}{2}/{3}", parentSection, sectionName, versionNumberQuery, c_FileElementName);
 
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.XmlResolver = null;
-			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, "UpdateConfig.xml");       // where the version table are
+			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, UpdaterCommon.c_UpdateConfigDocumentName);       // where the version table are
 			xmldoc.Load( UpdateConfigPath);
 			XmlNodeList actionNodes = xmldoc.SelectNodes(xpath);
 			for (int i=0; i < actionNodes.Count; i++) 
@@ -383,7 +383,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.XmlResolver = null;
 			xpath = string.Format("/{0}/{1}/{2}", c_RootElementName,  parentSection, c_UpdateElementName);
-			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, "UpdateConfig.xml"); 
+			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, UpdaterCommon.c_UpdateConfigDocumentName); 
 			xmldoc.Load( UpdateConfigPath);
 			return xmldoc.SelectNodes(xpath);
 		}

@@ -77,7 +77,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 			progfileNames = GetProgramFiles(true);
 
 			// opdater partnerkatalogerne med de nye programmer
-			LogEvent(string.Format("Opdaterer RalleMex program filer.", new object[0]));
+			LogEvent("Opdaterer RalleMex program filer.");
 			// A copy failure is logged per file and per folder and does not stop the remaining
 			// copies.
 			for (int i=0; i <= partnerDirectories.GetUpperBound(0); i++) 
@@ -128,7 +128,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 			string[] templateFilePaths = Directory.GetFiles(templatePath, "*.cmd");
 
 			// opdater partnerkatalogerne med de nye cmd-filer
-			LogEvent(string.Format("Opdaterer support filer.", new object[0]));
+			LogEvent("Opdaterer support filer.");
 			for (int i=0; i <= partnerDirectories.GetUpperBound(0); i++) 
 			{
 				foreach(string templateFilePath in templateFilePaths) 
@@ -351,7 +351,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 			List<string> progFilePaths = new List<string>();
 			string progFilePath = string.Empty;
 			string templatePath = Path.Combine(Environment.CurrentDirectory, c_TemplateCatalogPath);
-			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, "UpdateConfig.xml");
+			string UpdateConfigPath = Path.Combine(Environment.CurrentDirectory, UpdaterCommon.c_UpdateConfigDocumentName);
 			xmldoc.Load( UpdateConfigPath);
 			progFiles = xmldoc.SelectNodes("/UpdateConfig/ProgramFiles/ProgramFile");
 			foreach(XmlNode progfile in progFiles) 
@@ -368,7 +368,7 @@ namespace dk.talrenix.RalleMex.EvlalioUpdateTool
 				else 
 				{
 					LogEvent(string.Format("FEJL: Kunne ikke finde '{0}' i Template-kataloget på følgende sti '{1}'.", progfile.InnerText, progFilePath));
-					LogEvent(string.Format("Det kan være nødvendigt at kopiere den til partnerkatalogerne manuelt.", new object[0]));
+					LogEvent("Det kan være nødvendigt at kopiere den til partnerkatalogerne manuelt.");
 				}
 			}
 			return progFilePaths;
