@@ -2204,7 +2204,7 @@ namespace RalleMex.VelroTra
             XmlNode Node = this.objCurrentDocument.SelectSingleNode("/*[name()='" + sElementName + "']");
             if (Node != null)
             {
-                sValue = ReadXmlAttribute(Node, (string)"version");
+                sValue = ReadXmlAttribute(Node, "version");
                 this.labelVersion.Text = "Version  " + sValue;
             }
             else
@@ -2225,7 +2225,7 @@ namespace RalleMex.VelroTra
 			XmlNode Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='" + sElementName + "']");
 			if (Node != null)
 			{
-				sValue = this.ReadXmlAttribute(Node, (string)"append");
+				sValue = this.ReadXmlAttribute(Node, "append");
 				if (sValue.Length > 0 && sValue.ToUpper() == "TRUE")
 				{
 					this.checkBoxLogFileAppend.Checked = true;
@@ -2234,7 +2234,7 @@ namespace RalleMex.VelroTra
 				{
 					this.checkBoxLogFileAppend.Checked = false;
 				}	
-				sValue = this.ReadXmlAttribute(Node, (string)"logfileName");
+				sValue = this.ReadXmlAttribute(Node, "logfileName");
 				if (sValue.Length > 0)
 				{
                     this.textBoxLogFileName.Text = sValue;
@@ -2262,8 +2262,8 @@ namespace RalleMex.VelroTra
 			XmlNode Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='" + sElementName + "']");
 			if (Node != null)
 			{
-				this.WriteXmlAttribute(Node, (string)"append", 			(this.checkBoxLogFileAppend.Checked ? "true" : "false"));
-                this.WriteXmlAttribute(Node, (string)"logfileName", this.textBoxLogFileName.Text);
+				this.WriteXmlAttribute(Node, "append", 			(this.checkBoxLogFileAppend.Checked ? "true" : "false"));
+                this.WriteXmlAttribute(Node, "logfileName", this.textBoxLogFileName.Text);
 			}
 		}
 		
@@ -2283,9 +2283,9 @@ namespace RalleMex.VelroTra
 			{
 				// A missing attribute reads as an empty string, so the combo box text and folder
 				// become empty rather than the defaults.
-				this.txtDS_ZIPMetode.Text = this.ReadXmlAttribute(Node, (string)"method"); 
-				this.txtDS_ZIPFolder.Text = this.ReadXmlAttribute(Node, (string)"folder"); 
-				temp = this.ReadXmlAttribute(Node, (string)"ManageUnique");
+				this.txtDS_ZIPMetode.Text = this.ReadXmlAttribute(Node, "method"); 
+				this.txtDS_ZIPFolder.Text = this.ReadXmlAttribute(Node, "folder"); 
+				temp = this.ReadXmlAttribute(Node, "ManageUnique");
 				if (temp.Length > 0 && temp.ToUpper() == "TRUE")
 				{
 					this.cmdDS_ZIPManageUnique.Checked = true;
@@ -2308,9 +2308,9 @@ namespace RalleMex.VelroTra
 			Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 			if (Node != null)
 			{
-				this.txtDS_U600Metode.Text = this.ReadXmlAttribute(Node, (string)"method"); 
-				this.txtDS_U600Folder.Text = this.ReadXmlAttribute(Node, (string)"folder"); 
-				temp = this.ReadXmlAttribute(Node, (string)"ManageUnique");
+				this.txtDS_U600Metode.Text = this.ReadXmlAttribute(Node, "method"); 
+				this.txtDS_U600Folder.Text = this.ReadXmlAttribute(Node, "folder"); 
+				temp = this.ReadXmlAttribute(Node, "ManageUnique");
 				if (temp.Length > 0 && temp.ToUpper() == "TRUE")
 				{
 					this.cmdDS_U600ManageUnique.Checked = true;
@@ -2332,9 +2332,9 @@ namespace RalleMex.VelroTra
 			Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 			if (Node != null)
 			{
-				this.txtDS_UNKNOWNMetode.Text = this.ReadXmlAttribute(Node, (string)"method"); 
-				this.txtDS_UNKNOWNFolder.Text = this.ReadXmlAttribute(Node, (string)"folder");
-				temp = this.ReadXmlAttribute(Node, (string)"ManageUnique");
+				this.txtDS_UNKNOWNMetode.Text = this.ReadXmlAttribute(Node, "method"); 
+				this.txtDS_UNKNOWNFolder.Text = this.ReadXmlAttribute(Node, "folder");
+				temp = this.ReadXmlAttribute(Node, "ManageUnique");
 				if (temp.Length > 0 && temp.ToUpper() == "TRUE")
 				{
 					this.cmdDS_UNKNOWNManageUnique.Checked = true;
@@ -2371,72 +2371,72 @@ namespace RalleMex.VelroTra
 			if (Node == null)
 			{
 				Node = this.objCurrentDocument.CreateElement("MAP");
-				this.WriteXmlAttribute(Node, (string)"datastream", DS); 
+				this.WriteXmlAttribute(Node, "datastream", DS); 
 				// For ZIP-FORMAT and UNKNOWN the evlalio value equals the datastream value; only
 				// U600 maps to a different name.
-				this.WriteXmlAttribute(Node, (string)"evlalio", "ZIP-FORMAT");
+				this.WriteXmlAttribute(Node, "evlalio", "ZIP-FORMAT");
 				this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']").AppendChild(Node); 
 				// The new element is selected again; this returns the MAP just appended.
 				Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 				
 			}
 			
-			this.WriteXmlAttribute(Node, (string)"method", this.txtDS_ZIPMetode.Text); 
+			this.WriteXmlAttribute(Node, "method", this.txtDS_ZIPMetode.Text); 
 			// With method "none", in any case, the folder is stored empty, matching the disabled
 			// folder box on screen.
 			if (this.txtDS_ZIPMetode.Text.ToLower() != "none")
 			{
-				this.WriteXmlAttribute(Node, (string)"folder", this.txtDS_ZIPFolder.Text); 
+				this.WriteXmlAttribute(Node, "folder", this.txtDS_ZIPFolder.Text); 
 			}
 			else
 			{
-				this.WriteXmlAttribute(Node, (string)"folder", ""); 
+				this.WriteXmlAttribute(Node, "folder", ""); 
 			}
-			this.WriteXmlAttribute(Node, (string)"ManageUnique", this.cmdDS_ZIPManageUnique.Checked ? "true" : "false" ); 
+			this.WriteXmlAttribute(Node, "ManageUnique", this.cmdDS_ZIPManageUnique.Checked ? "true" : "false" ); 
 			
 			DS = "U600";
 			Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 			if (Node == null)
 			{
 				Node = this.objCurrentDocument.CreateElement("MAP");
-				this.WriteXmlAttribute(Node, (string)"datastream", DS); 
-				this.WriteXmlAttribute(Node, (string)"evlalio", "SLSDATAU600");
+				this.WriteXmlAttribute(Node, "datastream", DS); 
+				this.WriteXmlAttribute(Node, "evlalio", "SLSDATAU600");
 				this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']").AppendChild(Node); 
 				Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 				
 			}
-			this.WriteXmlAttribute(Node, (string)"method", this.txtDS_U600Metode.Text); 
+			this.WriteXmlAttribute(Node, "method", this.txtDS_U600Metode.Text); 
 			if (this.txtDS_U600Metode.Text.ToLower() != "none")
 			{
-				this.WriteXmlAttribute(Node, (string)"folder", this.txtDS_U600Folder.Text); 
+				this.WriteXmlAttribute(Node, "folder", this.txtDS_U600Folder.Text); 
 			}
 			else
 			{
-				this.WriteXmlAttribute(Node, (string)"folder", ""); 
+				this.WriteXmlAttribute(Node, "folder", ""); 
 			}
-			this.WriteXmlAttribute(Node, (string)"ManageUnique", this.cmdDS_U600ManageUnique.Checked ? "true" : "false" ); 
+			this.WriteXmlAttribute(Node, "ManageUnique", this.cmdDS_U600ManageUnique.Checked ? "true" : "false" ); 
 			
 			DS = "UNKNOWN";
 			Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 			if (Node == null)
 			{
 				Node = this.objCurrentDocument.CreateElement("MAP");
-				this.WriteXmlAttribute(Node, (string)"datastream", DS); 
-				this.WriteXmlAttribute(Node, (string)"evlalio", "UNKNOWN");
+				this.WriteXmlAttribute(Node, "datastream", DS); 
+				this.WriteXmlAttribute(Node, "evlalio", "UNKNOWN");
 				this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']").AppendChild(Node); 
 				Node = this.objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']/*[@datastream='" + DS + "']");
 				
 			}
-			this.WriteXmlAttribute(Node, (string)"method", this.txtDS_UNKNOWNMetode.Text); 
+			this.WriteXmlAttribute(Node, "method", this.txtDS_UNKNOWNMetode.Text); 
 			if (this.txtDS_UNKNOWNMetode.Text.ToLower() != "none")
 			{
-				this.WriteXmlAttribute(Node, (string)"folder", this.txtDS_UNKNOWNFolder.Text); 
+				this.WriteXmlAttribute(Node, "folder", this.txtDS_UNKNOWNFolder.Text); 
 			}
 			else
 			{
-				this.WriteXmlAttribute(Node, (string)"folder", ""); 
+				this.WriteXmlAttribute(Node, "folder", ""); 
 			}
-			this.WriteXmlAttribute(Node, (string)"ManageUnique", this.cmdDS_UNKNOWNManageUnique.Checked ? "true" : "false" ); 
+			this.WriteXmlAttribute(Node, "ManageUnique", this.cmdDS_UNKNOWNManageUnique.Checked ? "true" : "false" ); 
 
 		}		
 		
@@ -2563,12 +2563,12 @@ namespace RalleMex.VelroTra
 		private void TransferXMLValueToListBoxScreenControl(XmlNode doc, string xpath, string TargetScreenObject)
 		{
 			XmlNodeList nl = doc.SelectNodes(xpath);
-			ListBox tareget = (ListBox)FindControl(TargetScreenObject, this);
-			tareget.Items.Clear();
-			tareget.Text = "";
+			ListBox target = (ListBox)FindControl(TargetScreenObject, this);
+			target.Items.Clear();
+			target.Text = "";
 			foreach(XmlNode Node in nl)
 			{
-				tareget.Items.Add(Node.InnerXml);
+				target.Items.Add(Node.InnerXml);
 			}
 			
 		}
@@ -2948,14 +2948,14 @@ namespace RalleMex.VelroTra
 					this.UpdateOrdinaryElement(doc , "/*/*[name()='Partneraftale']", "textBoxPartneraftale");
 					this.UpdateOrdinaryElement(doc , "/*/*[name()='EVLALIOServerUrl']", "textBoxEvlalioServer");
 					this.UpdateOrdinaryElement(doc , "/*/*[name()='Password']", "textBoxPassword");
-					string odupSkalEllerIkke =  XmlHelper.GetFirstElementByName("Partneraftale", doc);
+					string partneraftale =  XmlHelper.GetFirstElementByName("Partneraftale", doc);
 					// The placeholder constants double as the element names "Login" and
 					// "Password".
-					string username2 =  XmlHelper.GetFirstElementByName(cTextBoxLoginTest, doc);
-					string enc =  XmlHelper.GetFirstElementByName(cTextBoxPasswordTest, doc);
+					string serviceLogin =  XmlHelper.GetFirstElementByName(cTextBoxLoginTest, doc);
+					string servicePassword =  XmlHelper.GetFirstElementByName(cTextBoxPasswordTest, doc);
 					string serviceurl =  XmlHelper.GetFirstElementByName("EVLALIOServerUrl", doc);
 					
-					OdupService odupService = new BasicEvlalioService(odupSkalEllerIkke, username2, enc, serviceurl);
+					OdupService odupService = new BasicEvlalioService(partneraftale, serviceLogin, servicePassword, serviceurl);
 					// The returned list is ignored; only whether the call throws matters.
 					odupService.ListAlias(this.textBoxPartneraftale.Text ,  null);
 					return true;
@@ -3125,20 +3125,20 @@ namespace RalleMex.VelroTra
 			DialogResult dr = F.ShowDialog();
 			if (dr == DialogResult.OK && (!this.CheckIfBfk(F.textNewBfkID.Text))  )
 			{
-				XmlNode testNy = this.objCurrentDocument.CreateElement("BFK_ID","");
+				XmlNode newBfkNode = this.objCurrentDocument.CreateElement("BFK_ID","");
 				// The ID is placed into the XML text unescaped, so an ID holding "<" or "&" makes
 				// this assignment throw XmlException.
-				testNy.InnerXml = nyXml.Replace("###BFK_ID###", F.textNewBfkID.Text );
+				newBfkNode.InnerXml = nyXml.Replace("###BFK_ID###", F.textNewBfkID.Text );
 				XmlNodeList nl = objCurrentDocument.SelectNodes("/*/*[name()='BFK_ID']");
 				// Inserting after the last existing unit keeps all BFK_ID elements together; with
 				// none, the element is appended to a root named Config.
 				if (nl.Count > 0)
 				{
-					nl[nl.Count-1].ParentNode.InsertAfter(testNy,nl[nl.Count-1] );
+					nl[nl.Count-1].ParentNode.InsertAfter(newBfkNode,nl[nl.Count-1] );
 				}
 				else
 				{
-					this.objCurrentDocument.SelectSingleNode("*[name()='Config']").AppendChild(testNy);
+					this.objCurrentDocument.SelectSingleNode("*[name()='Config']").AppendChild(newBfkNode);
 				}
 				this.currentBFK_ID = F.textNewBfkID.Text;
 				this.ConfigToScreen();
