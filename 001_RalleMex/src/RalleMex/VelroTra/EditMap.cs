@@ -539,10 +539,10 @@ namespace RalleMex.VelroTra
 			// Save any changes
 			savemap();
 
-			XmlNode BFKNode = objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']");
+			XmlNode mappingNode = objCurrentDocument.SelectSingleNode("/*/*[name()='XMLSchemaDataMapping']");
 			// A file without the mapping element gets one at the end of the root element.
-			if (BFKNode == null)
-				BFKNode = objCurrentDocument.DocumentElement.AppendChild(objCurrentDocument.CreateElement("XMLSchemaDataMapping"));
+			if (mappingNode == null)
+				mappingNode = objCurrentDocument.DocumentElement.AppendChild(objCurrentDocument.CreateElement("XMLSchemaDataMapping"));
 
 			XmlNode newNode = objCurrentDocument.CreateElement("MAP");
 			// Adding twice without renaming gives two maps with this name, and showmap then finds
@@ -550,7 +550,7 @@ namespace RalleMex.VelroTra
 			WriteXmlAttribute(newNode,"datastream","mapnavn");
 			WriteXmlAttribute(newNode,"evlalio","ødup datastrømsnavn");    
 			WriteXmlAttribute(newNode,"method","none");    
-			BFKNode.AppendChild(newNode);
+			mappingNode.AppendChild(newNode);
 		
 			LoadForm();
 		    // The new node is the last child, so it is the last list entry; selectedIndex is -1
