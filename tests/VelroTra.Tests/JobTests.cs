@@ -8,7 +8,7 @@ using Xunit;
 
 namespace VelroTra.Tests
 {
-	/// <summary>Jobs 2–10 and 12 through the main window's menus, buttons and dialogs.</summary>
+	/// <summary>The editor's work through the main window's menus, buttons and dialogs.</summary>
 	public class JobTests : IDisposable
 	{
 		readonly string path;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace VelroTra.Tests
 {
-	/// <summary>Job 11: the Test tab run against the values on screen.</summary>
+	/// <summary>The Test tab run against the values on screen.</summary>
 	public class TestTabTests : IDisposable
 	{
 		readonly MainForm form;
