@@ -98,6 +98,17 @@ namespace VelroTra.Tests
 			F<ListBox>("lstBfk").SelectedItem = "102";
 			Assert.Equal("Koncern102", F<TextBox>("textBoxKoncernDb").Text);
 
+			// With an edit pending, Yes saves it into the shown unit and the new unit keeps its own ID.
+			F<TextBox>("textBoxKoncernDb").Text = "edited";
+			// The OKs would only be taken by "ikke fundet" messages, which stop the test without them.
+			Ui.Answer(f => { Ui.Get<TextBox>(f, "textNewBfkID").Text = "104"; Ui.Click("OK")(f); }, Ui.Click("Yes"),
+				Ui.Click("OK"), Ui.Click("OK"), Ui.Click("OK"));
+			F<Button>("buttonNewBFK").PerformClick();
+			Assert.Equal(3, Ui.Drop()); // no "ikke fundet" message was shown
+			Assert.Equal("", Xml("/Config/BFK_ID[ID='104']/KoncernDBname"));
+			Assert.Equal("edited", Xml("/Config/BFK_ID[ID='102']/KoncernDBname"));
+			Assert.Null(Xml("/Config/BFK_ID[ID='102'][2]"));
+
 			Ui.Answer(f => { Ui.Get<TextBox>(f, "textNewBfkID").Text = "103"; Ui.Click("OK")(f); });
 			F<Button>("buttonNewBFK").PerformClick();
 			Assert.Equal("", Xml("/Config/BFK_ID[ID='103']/KoncernDBname"));

@@ -3140,8 +3140,10 @@ namespace RalleMex.VelroTra
 				{
 					this.objCurrentDocument.SelectSingleNode("*[name()='Config']").AppendChild(newBfkNode);
 				}
-				this.currentBFK_ID = F.textNewBfkID.Text;
+				// The redraw reselects the shown unit, so a pending edit is offered for that unit;
+				// selecting the new unit afterwards makes it the current one.
 				this.ConfigToScreen();
+				this.lstBfk.SelectedItem = F.textNewBfkID.Text;
 				this.SaveConfig();
                 this.bNewBfk = false;
 				this.currentBFK_Changed = false;
